@@ -52,8 +52,8 @@ namespace BelsaVan.Model
                 // The native call returns one buffer of pNum ANSI strings packed back to back,
                 // each ending in a null byte, so the pointer advances by the string length plus
                 // one. Example: "WIA: X" of 6 characters moves the pointer 7 bytes to the next
-                // name. The pointer is cast through int, so it assumes a 32-bit process.
-                ptr = (IntPtr)((int)ptr + pScanners[index].Length + 1);
+                // name. IntPtr.Add keeps the whole pointer in a 64-bit process.
+                ptr = IntPtr.Add(ptr, pScanners[index].Length + 1);
             }
             return recerr;
         }
@@ -75,7 +75,7 @@ namespace BelsaVan.Model
                 pScanners[index] = Marshal.PtrToStringAnsi(ptr);
                 // Same packed-string walk as in kRecGetAllScanners: length plus one skips the
                 // terminating null byte.
-                ptr = (IntPtr)((int)ptr + pScanners[index].Length + 1);
+                ptr = IntPtr.Add(ptr, pScanners[index].Length + 1);
             }
             return recerr;
         }

@@ -155,7 +155,7 @@ namespace BelsaVan.Model
 		/// </summary>
 		protected Exporter(
 			string displayName,
-			string[] fileExtensions
+			params string[] fileExtensions
 		)
 		{
 			m_displayName = displayName;

@@ -59,8 +59,7 @@ namespace BelsaVan.Model
 
             foreach (int headingPosition in headingPositions)
 			{
-                Heading heading = new Heading(page, headingPosition);
-                page.AddHeading(heading);
+                page.AddHeading(headingPosition);
             }
 	
 	

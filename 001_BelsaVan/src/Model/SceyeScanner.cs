@@ -58,7 +58,7 @@ namespace BelsaVan.Model
 		private SceyeScanner()
 		{
 			//Check if Sceye registered COM-component is present
-			RegistryKey key = Registry.ClassesRoot.OpenSubKey("TypeLib").OpenSubKey("{144BDA6D-5660-4E50-98F1-787CB755A57D}");
+			RegistryKey key = Registry.ClassesRoot.OpenSubKey(@"TypeLib\{144BDA6D-5660-4E50-98F1-787CB755A57D}");
 			
 			// Every capture is written to this one path, so each acquisition overwrites the
 			// previous image file.
