@@ -27,11 +27,21 @@ namespace Logger
 			m_logger = logger;
 		}
 
+		/// <summary>
+		/// Finalizers log too; at shutdown the log file may already be closed, and the message is
+		/// then dropped.
+		/// </summary>
 		public void AddLogMessage(string message)
 		{
 			lock (this)
 			{
-				m_logger.ProcessLogMessage(DateTime.Now.ToString("HH:mm:ss.fff") + " " + message);
+				try
+				{
+					m_logger.ProcessLogMessage(DateTime.Now.ToString("HH:mm:ss.fff") + " " + message);
+				}
+				catch (ObjectDisposedException)
+				{
+				}
 			}
 		}
 	}
