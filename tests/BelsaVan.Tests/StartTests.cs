@@ -1,0 +1,63 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using BelsaVan.Model;
+using BelsaVan.View;
+using Xunit;
+
+namespace BelsaVan.Tests
+{
+	public class StartTests
+	{
+		static int Main(params string[] args)
+		{
+			return (int)typeof(Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { args });
+		}
+
+		[Fact]
+		public void ConsoleTestCommandPrintsAndExitsZero()
+		{
+			StringWriter output = new StringWriter();
+			TextWriter old = Console.Out;
+			Console.SetOut(output);
+			try { Assert.Equal(0, Main("/test")); }
+			finally { Console.SetOut(old); }
+			Assert.Equal("Test command.", output.ToString().Trim());
+		}
+
+		[Fact]
+		public void GuiStartUnactivatedShowsLicenceDialogAndEndsWhenRefused()
+		{
+			bool sawDialog = false;
+			int formsAfter = -1;
+			Timer timer = null;
+			System.Threading.Thread thread = new System.Threading.Thread(() =>
+			{
+				timer = new Timer { Interval = 100 };
+				timer.Tick += (s, e) =>
+				{
+					foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+					{
+						Assert.False(f is MainForm);
+						if (f is ActivationDialog)
+						{
+							sawDialog = true;
+							f.DialogResult = DialogResult.Cancel;
+						}
+					}
+				};
+				timer.Start();
+				Assert.Equal(0, Main());
+				formsAfter = Application.OpenForms.Count;
+				timer.Dispose();
+			});
+			thread.SetApartmentState(System.Threading.ApartmentState.STA);
+			thread.Start();
+			Assert.True(thread.Join(60000));
+			Assert.True(sawDialog);
+			Assert.Equal(0, formsAfter);
+		}
+	}
+}
