@@ -36,6 +36,7 @@ namespace BelsaVan
 			MainForm form = new MainForm();
 			MainPresenter presenter = args.Length > 0 ? new MainPresenter(form, args[0]) : new MainPresenter(form);
 			presenter.Load();
+			Settings.Default.Save();
 			return 0;
 		}
 
