@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using BelsaVan.Model;
@@ -39,7 +40,7 @@ namespace BelsaVan.Tests
 				timer.Start();
 				form.Shown += (s, e) => form.BeginInvoke((Action)(() =>
 				{
-					try { body(form, presenter); }
+					try { Isolate(presenter); body(form, presenter); }
 					catch (Exception ex) { error = ex; }
 					Document.CurrentDocument.Close();
 					Document.CurrentDocument = Document.Create();
@@ -55,6 +56,29 @@ namespace BelsaVan.Tests
 				throw new Exception("test body failed", error);
 		}
 
+		/// <summary>
+		/// Mono posts background workers' events through a control of the first UI thread of the
+		/// process: make it again on this thread. Presenters of earlier tests stay subscribed to the
+		/// scan manager (CloseApplication leaves the stack handlers): drop them.
+		/// </summary>
+		static void Isolate(MainPresenter presenter)
+		{
+			Control poster = new Control();
+			poster.CreateControl();
+			typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, poster);
+			object manager = ScanAndReadManager.Manager;
+			foreach (string name in new[] { "ScanAndReadProgressChanged", "ScanAndReadComplete", "ScanStackComplete", "RecognizePageComplete" })
+			{
+				FieldInfo field = manager.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
+				Delegate handlers = (Delegate)field.GetValue(manager);
+				if (handlers != null)
+					foreach (Delegate h in handlers.GetInvocationList())
+						if (h.Target is MainPresenter && h.Target != presenter)
+							handlers = Delegate.Remove(handlers, h);
+				field.SetValue(manager, handlers);
+			}
+		}
+
 		/// <summary>The next modal dialog of type T gets this action; it must close the dialog.</summary>
 		public static void Expect<T>(Action<T> act) where T : Form
 		{
@@ -67,7 +91,7 @@ namespace BelsaVan.Tests
 			lock (s_answers) s_answers.Enqueue(f =>
 			{
 				if (!f.GetType().FullName.Contains("MessageBox")) return false;
-				System.Reflection.FieldInfo text = f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+				FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
 				Messages.Add(f.Text + ": " + (text != null ? text.GetValue(f) : ""));
 				f.DialogResult = result;
 				return true;
@@ -118,7 +142,7 @@ namespace BelsaVan.Tests
 		/// <summary>A private field of a form, such as a menu item.</summary>
 		public static T Field<T>(object owner, string name)
 		{
-			return (T)owner.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(owner);
+			return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
 		}
 
 		/// <summary>Renders a page of text as an image with ImageMagick.</summary>
