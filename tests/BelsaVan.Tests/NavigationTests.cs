@@ -308,7 +308,7 @@ namespace BelsaVan.Tests
 
 		// A search from the document's start finds a match at the very start: the first word of a
 		// freshly opened document must not be "not found".
-		[Fact(Skip = "program fault: Document.FindPosition leaves a match at the cursor out of both ranges")]
+		[Fact]
 		public void FindTextFindsTheMatchAtTheCursor()
 		{
 			Document doc = Document.Create();

@@ -504,7 +504,7 @@ namespace BelsaVan.Model
                 if (findPosition < 0)
                 {
                     findPosition = StringHelper.SearchText(documentText, options.TextToFind,
-                        0, currentPosition - 1,
+                        0, Math.Min(currentPosition + options.TextToFind.Length, documentText.Length) - 1,
                         searchForward, options.MatchCase, options.MatchWholeWordOnly);
                 }
 
