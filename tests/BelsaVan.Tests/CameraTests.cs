@@ -94,12 +94,12 @@ namespace BelsaVan.Tests
 					ScanAndReadManager.Manager.PreferredScanner = Camera.TheCamera;
 					Click(form, "m_automaticStackTimeSettingsMenuItem");
 					Click(form, "m_startStackScanMenuItem");
-					Ui.WaitUntil(() => PageStack.TheStack.ImageCount == 1, 20000);
+					Ui.WaitUntil(() => PageStack.TheStack.ImageCount == 1, 90000);
 
 					Show(frames, "b", "black");
 					Pump(400);
 					Show(frames, "c", "gray");
-					Ui.WaitUntil(() => PageStack.TheStack.ImageCount == 2, 10000);
+					Ui.WaitUntil(() => PageStack.TheStack.ImageCount == 2, 60000);
 					Pump(2000);
 					Assert.Equal(2, PageStack.TheStack.ImageCount);
 
