@@ -16,6 +16,7 @@ namespace BelsaVan.Tests
 			return (int)typeof(Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { args });
 		}
 
+		// Jobs 2 and 3: a first argument beginning with "/" runs the console; /test prints and exits 0
 		[Fact]
 		public void ConsoleTestCommandPrintsAndExitsZero()
 		{
@@ -27,6 +28,7 @@ namespace BelsaVan.Tests
 			Assert.Equal("Test command.", output.ToString().Trim());
 		}
 
+		// Job 1: the GUI start passes the licence gate first; refused, no main window opens
 		[Fact]
 		public void GuiStartUnactivatedShowsLicenceDialogAndEndsWhenRefused()
 		{
@@ -58,6 +60,31 @@ namespace BelsaVan.Tests
 			Assert.True(thread.Join(60000));
 			Assert.True(sawDialog);
 			Assert.Equal(0, formsAfter);
+		}
+
+		// Job 1: a .htr path given at the start opens that document in the main window
+		[Fact]
+		public void StartWithDocumentPathOpensIt()
+		{
+			string dir = Ui.TempDir();
+			string path = Path.Combine(dir, "start.htr");
+			Document saved = Document.Create(path);
+			Page page = new Page(saved);
+			page.Append("Started text\n");
+			saved.AddPage(page);
+			saved.Save();
+			string text = null;
+			try
+			{
+				Ui.WithMainForm((form, presenter) => text = form.Text + "|" + Document.CurrentDocument.Text, path);
+			}
+			finally
+			{
+				BelsaVan.Properties.Settings.Default.Reset();
+				Directory.Delete(dir, true);
+			}
+			Assert.StartsWith("start.htr - ", text);
+			Assert.EndsWith("|Started text\n", text);
 		}
 	}
 }

@@ -23,6 +23,11 @@ namespace BelsaVan.Tests
 	{
 		static readonly Queue<Func<Form, bool>> s_answers = new Queue<Func<Form, bool>>();
 
+		static Ui()
+		{
+			Environment.SetEnvironmentVariable("ALSA_CONFIG_PATH", Path.Combine(Path.GetDirectoryName(typeof(Ui).Assembly.Location), "asound.conf"));
+		}
+
 		/// <summary>Title and text of the message boxes answered, "title: text", newest last.</summary>
 		public static readonly List<string> Messages = new List<string>();
 
