@@ -69,7 +69,7 @@ namespace BelsaVan.Tests
 			foreach (int offset in offsets)
 				pdf.Append(offset.ToString("D10")).Append(" 00000 n \n");
 			pdf.Append("trailer\n<< /Size ").Append(objects.Length + 1).Append(" /Root 1 0 R >>\nstartxref\n").Append(xref).Append("\n%%EOF\n");
-			string path = Path.Combine(dir, "doc.pdf");
+			string path = Path.Combine(dir, text.Split(' ')[0] + ".pdf");
 			File.WriteAllText(path, pdf.ToString(), Encoding.ASCII);
 			return path;
 		}
@@ -143,15 +143,18 @@ namespace BelsaVan.Tests
 			});
 		}
 
-		// Job 13: a PDF page is rasterised and recognised
+		// Job 13: each page of a two-page PDF is rasterised and recognised
 		[Fact]
 		public void ImportPdfRecognisesItsText()
 		{
 			InTempDir((dir, form) =>
 			{
-				Assert.True(Import(form, TextPdf(dir, "Portable quiet river")));
-				Assert.Equal(1, Document.CurrentDocument.PageCount);
-				Contains("Portable quiet river", Document.CurrentDocument.Text);
+				string both = Path.Combine(dir, "both.pdf");
+				Ui.Run("pdfunite", "\"" + TextPdf(dir, "Portable quiet river") + "\" \"" + TextPdf(dir, "Second calm lake") + "\" \"" + both + "\"");
+				Assert.True(Import(form, both));
+				Assert.Equal(2, Document.CurrentDocument.PageCount);
+				Contains("Portable quiet river", Document.CurrentDocument.Pages[0].Text);
+				Contains("Second calm lake", Document.CurrentDocument.Pages[1].Text);
 			});
 		}
 
