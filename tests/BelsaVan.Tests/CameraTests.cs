@@ -92,8 +92,8 @@ namespace BelsaVan.Tests
 				{
 					Assert.True(Camera.TheCamera.IsConnected);
 					ScanAndReadManager.Manager.PreferredScanner = Camera.TheCamera;
-					Click(form, "m_automaticStackTimeSettingsMenuItem");
-					Click(form, "m_startStackScanMenuItem");
+					Ui.Click(form, "m_automaticStackTimeSettingsMenuItem");
+					Ui.Click(form, "m_startStackScanMenuItem");
 					Ui.WaitUntil(() => PageStack.TheStack.ImageCount == 1, 90000);
 
 					Show(frames, "b", "black");
@@ -137,7 +137,7 @@ namespace BelsaVan.Tests
 					SceyeScanner.Instantiate();
 					Assert.True(SceyeScanner.Scanner.IsConnected);
 					ScanAndReadManager.Manager.PreferredScanner = SceyeScanner.Scanner;
-					Click(form, "m_scanScanMenuItem");
+					Ui.Click(form, "m_scanScanMenuItem");
 					Ui.WaitUntil(() => Document.CurrentDocument.PageCount == 1);
 					Assert.Contains("whales", Document.CurrentDocument.Pages[0].Text);
 					Assert.DoesNotContain("apples", Document.CurrentDocument.Pages[0].Text);

@@ -23,11 +23,6 @@ namespace BelsaVan.Tests
 			});
 		}
 
-		static void Click(MainForm form, string menuItem)
-		{
-			Ui.Field<ToolStripMenuItem>(form, menuItem).PerformClick();
-		}
-
 		static void WithTempDir(System.Action<string> body)
 		{
 			string dir = Ui.TempDir();
@@ -47,28 +42,28 @@ namespace BelsaVan.Tests
 			WithTempDir(dir => Ui.WithMainForm((form, presenter) =>
 			{
 				Document first = Document.CurrentDocument;
-				Click(form, "m_newDocumentMenuItem");
+				Ui.Click(form, "m_newDocumentMenuItem");
 				Assert.NotSame(first, Document.CurrentDocument);
 				Assert.Empty(Ui.Messages);
 
 				Document.CurrentDocument.AddPage(Page.CreateFromString("Alpha"));
 				Document changed = Document.CurrentDocument;
 				Ui.ExpectMessage(DialogResult.Cancel);
-				Click(form, "m_newDocumentMenuItem");
+				Ui.Click(form, "m_newDocumentMenuItem");
 				Assert.Same(changed, Document.CurrentDocument);
 				Assert.Equal(Resources.DialogTitleSaveDocument + ": " + Resources.DialogTextSaveDocument, Ui.Messages.Single());
 
 				string path = Path.Combine(dir, "kept.htr");
 				Ui.ExpectMessage(DialogResult.Yes);
 				AnswerFileDialog(path);
-				Click(form, "m_newDocumentMenuItem");
+				Ui.Click(form, "m_newDocumentMenuItem");
 				Assert.Equal(0, Ui.PendingAnswers);
 				Assert.Equal("Alpha\n", Document.Open(path).Text);
 				Assert.True(Document.CurrentDocument.IsEmpty);
 
 				Document.CurrentDocument.AddPage(Page.CreateFromString("Beta"));
 				Ui.ExpectMessage(DialogResult.No);
-				Click(form, "m_newDocumentMenuItem");
+				Ui.Click(form, "m_newDocumentMenuItem");
 				Assert.True(Document.CurrentDocument.IsEmpty);
 				Assert.Equal(new[] { "kept.htr" }, Directory.GetFiles(dir).Select(Path.GetFileName));
 			}));
@@ -89,7 +84,7 @@ namespace BelsaVan.Tests
 				saved.Save();
 
 				AnswerFileDialog(path);
-				Click(form, "m_openDocumentMenuItem");
+				Ui.Click(form, "m_openDocumentMenuItem");
 				Document opened = Document.CurrentDocument;
 				Assert.Equal("Title\nBody\n", opened.Text);
 				Assert.Equal("Title", opened.Headings.Single().Text);
@@ -109,7 +104,7 @@ namespace BelsaVan.Tests
 				string path = Path.Combine(dir, "notes.htr");
 				Document.CurrentDocument.AddPage(Page.CreateFromString("^Head\nText"));
 				AnswerFileDialog(path);
-				Click(form, "m_saveAsDocumentMenuItem");
+				Ui.Click(form, "m_saveAsDocumentMenuItem");
 				Assert.Equal(0, Ui.PendingAnswers);
 				Assert.StartsWith("notes.htr - ", form.Text);
 				Assert.False(Document.CurrentDocument.HasUnsavedChanges);
@@ -118,7 +113,7 @@ namespace BelsaVan.Tests
 				Assert.Equal("Head", read.Headings.Single().Text);
 
 				Document.CurrentDocument.AddPage(Page.CreateFromString("More"));
-				Click(form, "m_saveDocumentMenuItem");
+				Ui.Click(form, "m_saveDocumentMenuItem");
 				Assert.Empty(Ui.Messages);
 				Assert.Equal(2, Document.Open(path).PageCount);
 				Assert.False(Document.CurrentDocument.HasUnsavedChanges);
@@ -135,13 +130,13 @@ namespace BelsaVan.Tests
 				form.FormClosed += (s, e) => closed = true;
 				Document.CurrentDocument.AddPage(Page.CreateFromString("Unsaved"));
 				Ui.ExpectMessage(DialogResult.Cancel);
-				Click(form, "m_exitDocumentMenuItem");
+				Ui.Click(form, "m_exitDocumentMenuItem");
 				Assert.Single(Ui.Messages);
 				Assert.False(closed);
 				Assert.True(form.Visible);
 
 				Ui.ExpectMessage(DialogResult.No);
-				Click(form, "m_exitDocumentMenuItem");
+				Ui.Click(form, "m_exitDocumentMenuItem");
 				Assert.Equal(2, Ui.Messages.Count);
 				Assert.True(closed);
 			});

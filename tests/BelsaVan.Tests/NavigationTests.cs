@@ -12,17 +12,6 @@ namespace BelsaVan.Tests
 {
 	public class NavigationTests
 	{
-		/// <summary>Makes a document of these pages ("^" starts a heading line) the current one.</summary>
-		static Document Load(params string[] pages)
-		{
-			Document doc = Document.Create();
-			Document.CurrentDocument.Close();
-			Document.CurrentDocument = doc;
-			foreach (string text in pages)
-				doc.AddPage(Page.CreateFromString(text));
-			return doc;
-		}
-
 		/// <summary>Clicks each menu item in turn and returns the cursor position after each.</summary>
 		static string Clicks(MainForm form, params string[] items)
 		{
@@ -31,14 +20,6 @@ namespace BelsaVan.Tests
 				Ui.Field<ToolStripMenuItem>(form, item).PerformClick();
 				return Document.CurrentDocument.Cursor.Position;
 			}));
-		}
-
-		/// <summary>Presses OK, or closes the dialog with Abort if OK can't be pressed, so no test hangs.</summary>
-		static void Ok(Form d)
-		{
-			Ui.Field<Button>(d, "m_okButton").PerformClick();
-			if (d.DialogResult == DialogResult.None)
-				d.DialogResult = DialogResult.Abort;
 		}
 
 		/// <summary>Types a letter into a list dialog (or picks an entry) and presses OK; returns the list and selection it saw.</summary>
@@ -50,7 +31,7 @@ namespace BelsaVan.Tests
 				box.SelectedIndex = pick;
 			else
 				typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { new KeyPressEventArgs(typed) });
-			Ok(dialog);
+			Ui.Ok(dialog);
 			return seen;
 		}
 
@@ -62,7 +43,7 @@ namespace BelsaVan.Tests
 			string seen = box.Text + " " + word.Checked + " " + match.Checked;
 			box.Text = text;
 			word.Checked = match.Checked = options;
-			Ok(d);
+			Ui.Ok(d);
 			return seen;
 		}
 
@@ -73,7 +54,7 @@ namespace BelsaVan.Tests
 		{
 			Ui.WithMainForm((form, presenter) =>
 			{
-				Load("The cat sat. Cat concat cat");
+				Ui.Load("The cat sat. Cat concat cat");
 				// Previous with no search text asks for one first.
 				Ui.Expect<FindTextDialog>(d => Search(d, "cat", true));
 				Assert.Equal("24 4 24 4 24", Clicks(form, "m_previousFindNavigationMenuItem", "m_nextFindNavigationMenuItem",
@@ -99,7 +80,7 @@ namespace BelsaVan.Tests
 		{
 			Ui.WithMainForm((form, presenter) =>
 			{
-				Document doc = Load("alpha beta\ngamma", "delta epsilon\nzeta");
+				Document doc = Ui.Load("alpha beta\ngamma", "delta epsilon\nzeta");
 				for (int i = 0; i < 3; i++)
 					Ui.ExpectMessage(DialogResult.OK);
 				Assert.Equal("17 17 17", Clicks(form, "m_goToBookmarkNavigationMenuItem", "m_previousBookmarkNavigationMenuItem", "m_nextBookmarkNavigationMenuItem"));
@@ -123,13 +104,13 @@ namespace BelsaVan.Tests
 		{
 			Ui.WithMainForm((form, presenter) =>
 			{
-				Load("no headings here");
+				Ui.Load("no headings here");
 				for (int i = 0; i < 3; i++)
 					Ui.ExpectMessage(DialogResult.OK);
 				Clicks(form, "m_goToHeadingNavigationMenuItem", "m_previousHeadingNavigationMenuItem", "m_nextHeadingNavigationMenuItem");
 				Assert.Equal(Enumerable.Repeat("No headings: The document has no headings.", 3), Ui.Messages);
 
-				Document doc = Load("^Intro\nalpha", "body\n^Chapter\nbeta", "^Index\nz");
+				Document doc = Ui.Load("^Intro\nalpha", "body\n^Chapter\nbeta", "^Index\nz");
 				string seen = null;
 				Ui.Expect<FindHeadingDialog>(d => seen = Choose(d, "m_headingListBox", 'c'));
 				Assert.Equal("17 30 0 30 17", Clicks(form, "m_goToHeadingNavigationMenuItem", "m_nextHeadingNavigationMenuItem",
@@ -146,7 +127,7 @@ namespace BelsaVan.Tests
 		{
 			Ui.WithMainForm((form, presenter) =>
 			{
-				Document doc = Load("one a", "two b", "three c");
+				Document doc = Ui.Load("one a", "two b", "three c");
 				string seen = null;
 				Ui.Expect<FindPageDialog>(d => seen = Choose(d, "m_pageListBox", ' ', 1));
 				Assert.Equal("6 12 0 12 6", Clicks(form, "m_goToPageNavigationMenuItem", "m_nextPageNavigationMenuItem",

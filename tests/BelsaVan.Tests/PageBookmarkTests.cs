@@ -8,33 +8,9 @@ namespace BelsaVan.Tests
 {
 	public class PageBookmarkTests
 	{
-		/// <summary>Makes a document of these pages ("^" starts a heading line) the current one.</summary>
-		static Document Load(params string[] pages)
-		{
-			Document doc = Document.Create();
-			Document.CurrentDocument.Close();
-			Document.CurrentDocument = doc;
-			foreach (string text in pages)
-				doc.AddPage(Page.CreateFromString(text));
-			return doc;
-		}
-
-		static void Click(MainForm form, string item)
-		{
-			Ui.Field<ToolStripMenuItem>(form, item).PerformClick();
-		}
-
 		static string Headings(Document doc)
 		{
 			return string.Join(" ", doc.Headings.Select(h => h.Text));
-		}
-
-		/// <summary>Presses OK, or closes the dialog with Abort if OK can't be pressed, so no test hangs.</summary>
-		static void Ok(Form d)
-		{
-			Ui.Field<Button>(d, "m_okButton").PerformClick();
-			if (d.DialogResult == DialogResult.None)
-				d.DialogResult = DialogResult.Abort;
 		}
 
 		/// <summary>Types the name and presses OK; returns whether OK was enabled before.</summary>
@@ -42,7 +18,7 @@ namespace BelsaVan.Tests
 		{
 			bool enabled = Ui.Field<Button>(d, "m_okButton").Enabled;
 			d.BookmarkName = name;
-			Ok(d);
+			Ui.Ok(d);
 			return enabled;
 		}
 
@@ -53,36 +29,36 @@ namespace BelsaVan.Tests
 		{
 			Ui.WithMainForm((form, presenter) =>
 			{
-				Document doc = Load("^One\nfirst", "^Two\nsecond", "^Three\nthird");
+				Document doc = Ui.Load("^One\nfirst", "^Two\nsecond", "^Three\nthird");
 				ToolStripStatusLabel status = Ui.Field<ToolStripStatusLabel>(form, "m_pageStatusLabel");
 				doc.PageNumber = 2;
 
-				Click(form, "m_pushUpPageMenuItem");
+				Ui.Click(form, "m_pushUpPageMenuItem");
 				Assert.Equal("Two One Three", Headings(doc));
 				Assert.Equal(1, doc.PageNumber);
 				Assert.Equal("Page 1 of 3", status.Text);
-				Click(form, "m_pushUpPageMenuItem");
+				Ui.Click(form, "m_pushUpPageMenuItem");
 				Assert.Equal("Two One Three", Headings(doc));
 
-				Click(form, "m_pushDownPageMenuItem");
-				Click(form, "m_pushDownPageMenuItem");
+				Ui.Click(form, "m_pushDownPageMenuItem");
+				Ui.Click(form, "m_pushDownPageMenuItem");
 				Assert.Equal("One Three Two", Headings(doc));
-				Click(form, "m_pushDownPageMenuItem");
+				Ui.Click(form, "m_pushDownPageMenuItem");
 				Assert.Equal("One Three Two", Headings(doc));
 				Assert.Equal(3, doc.PageNumber);
 				Assert.Equal(doc.Pages[2].Position, doc.Cursor.Position);
 				Assert.Equal(doc.Text, Ui.Field<RichTextBox>(form, "m_documentViewControl").Text);
 
 				Ui.ExpectMessage(DialogResult.No);
-				Click(form, "m_deletePageMenuItem");
+				Ui.Click(form, "m_deletePageMenuItem");
 				Assert.Equal(3, doc.PageCount);
 				Ui.ExpectMessage(DialogResult.Yes);
-				Click(form, "m_deletePageMenuItem");
+				Ui.Click(form, "m_deletePageMenuItem");
 				Assert.Equal("One Three", Headings(doc));
 				Assert.Equal("Page 2 of 2", status.Text);
 				Assert.Equal(Enumerable.Repeat("Delete page: Do you want to delete page 3 of 3?", 2), Ui.Messages);
 
-				Click(form, "m_invertPageOrderPageMenuItem");
+				Ui.Click(form, "m_invertPageOrderPageMenuItem");
 				Assert.Equal("Three One", Headings(doc));
 				Assert.Equal(1, doc.PageNumber);
 				Assert.Equal("Page 1 of 2", status.Text);
@@ -97,11 +73,11 @@ namespace BelsaVan.Tests
 		{
 			Ui.WithMainForm((form, presenter) =>
 			{
-				Document doc = Load("alpha beta gamma\ndelta epsilon");
+				Document doc = Ui.Load("alpha beta gamma\ndelta epsilon");
 				doc.SetCursor(8);
 				bool okEnabled = true;
 				Ui.Expect<NewBookmarkDialog>(d => okEnabled = Name(d, "Mark"));
-				Click(form, "m_newBookmarkMenuItem");
+				Ui.Click(form, "m_newBookmarkMenuItem");
 				Assert.False(okEnabled);
 				Bookmark mark = doc.Bookmarks.Single();
 				Assert.Equal("Mark", mark.Name);
@@ -113,23 +89,23 @@ namespace BelsaVan.Tests
 				Ui.Expect<NewBookmarkDialog>(d => Name(d, "MARK"));
 				Ui.ExpectMessage(DialogResult.No);
 				Ui.Expect<NewBookmarkDialog>(d => d.DialogResult = DialogResult.Cancel);
-				Click(form, "m_newBookmarkMenuItem");
+				Ui.Click(form, "m_newBookmarkMenuItem");
 				Assert.Same(mark, doc.Bookmarks.Single());
 
 				Ui.Expect<NewBookmarkDialog>(d => Name(d, "MARK"));
 				Ui.ExpectMessage(DialogResult.Yes);
-				Click(form, "m_newBookmarkMenuItem");
+				Ui.Click(form, "m_newBookmarkMenuItem");
 				Assert.Equal("MARK delta", string.Join(" ", doc.Bookmarks.Select(b => b.Name + " " + b.Text)));
 				Assert.Equal(Enumerable.Repeat("Replace bookmark: A bookmark named \"MARK\" already exists. Do you want to replace it?", 2), Ui.Messages);
 
 				doc.SetCursor(0);
 				Ui.Expect<NewBookmarkDialog>(d => Name(d, "First"));
-				Click(form, "m_newBookmarkMenuItem");
+				Ui.Click(form, "m_newBookmarkMenuItem");
 				Assert.Equal(0, Ui.PendingAnswers);
 
 				Ui.Messages.Clear();
 				Ui.ExpectMessage(DialogResult.No);
-				Click(form, "m_deleteAllBookmarkMenuItem");
+				Ui.Click(form, "m_deleteAllBookmarkMenuItem");
 				Assert.Equal(2, doc.BookmarkCount);
 
 				// The list is in text order with the last bookmark before the cursor selected.
@@ -140,15 +116,15 @@ namespace BelsaVan.Tests
 					ListBox list = Ui.Field<ListBox>(d, "m_bookmarkListBox");
 					seen = string.Join("|", list.Items.Cast<object>()) + " @" + list.SelectedIndex;
 					list.SelectedIndex = 0;
-					Ok(d);
+					Ui.Ok(d);
 				});
 				Ui.ExpectMessage(DialogResult.Yes);
-				Click(form, "m_deleteBookmarkMenuItem");
+				Ui.Click(form, "m_deleteBookmarkMenuItem");
 				Assert.Equal("First (page 1)|MARK (page 1) @1", seen);
 				Assert.Equal("MARK", doc.Bookmarks.Single().Name);
 
 				Ui.ExpectMessage(DialogResult.Yes);
-				Click(form, "m_deleteAllBookmarkMenuItem");
+				Ui.Click(form, "m_deleteAllBookmarkMenuItem");
 				Assert.Equal(0, doc.BookmarkCount);
 				Assert.False(Ui.Field<ToolStripMenuItem>(form, "m_deleteBookmarkMenuItem").Enabled);
 				Assert.Equal(new[] {

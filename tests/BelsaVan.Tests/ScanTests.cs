@@ -28,11 +28,6 @@ namespace BelsaVan.Tests
 			Ui.WaitUntil(() => watch.ElapsedMilliseconds > ms);
 		}
 
-		internal static void Click(Form form, string item)
-		{
-			Ui.Field<ToolStripMenuItem>(form, item).PerformClick();
-		}
-
 		/// <summary>Puts one page in a new folder and makes that folder the folder scanner's paper.</summary>
 		internal static void Feed(string dir, string text, int rotate = 0)
 		{
@@ -95,7 +90,7 @@ namespace BelsaVan.Tests
 
 				Settings.Default.BeepWhenRecognitionComplete = true;
 				Feed(dir, "Bravo page about green frogs");
-				Click(form, "m_scanScanMenuItem");
+				Ui.Click(form, "m_scanScanMenuItem");
 				Ui.WaitUntil(() => Document.CurrentDocument.PageCount == 2);
 				Assert.Contains("Bravo", Document.CurrentDocument.Pages[1].Text);
 				Assert.Equal(PageState(2), label.Text);
@@ -113,7 +108,7 @@ namespace BelsaVan.Tests
 				string prompt = Resources.DialogTitleNoScannerFound + ": " + Resources.DialogTextNoScannerFound;
 				Ui.ExpectMessage(DialogResult.Retry);
 				Ui.ExpectMessage(DialogResult.Cancel);
-				Click(form, "m_scanScanMenuItem");
+				Ui.Click(form, "m_scanScanMenuItem");
 				Ui.WaitUntil(() => Ui.PendingAnswers == 0);
 				Pump(500);
 				Assert.Equal(new[] { prompt, prompt }, Ui.Messages);
@@ -140,7 +135,7 @@ namespace BelsaVan.Tests
 				try
 				{
 					Feed(dir, "Charlie page about lost keys");
-					Click(form, "m_scanScanMenuItem");
+					Ui.Click(form, "m_scanScanMenuItem");
 					Ui.WaitUntil(() => result != null);
 				}
 				finally
@@ -162,12 +157,12 @@ namespace BelsaVan.Tests
 			{
 				string title = Resources.DialogTitlePageOrientation + ": ";
 				Ui.ExpectMessage(DialogResult.OK);
-				Click(form, "m_pageOrientationScanMenuItem");
+				Ui.Click(form, "m_pageOrientationScanMenuItem");
 				Feed(dir, "The quick brown fox jumps over\\nthe lazy dog near the river bank\\nwhile seven old men watch it.", 180);
-				Click(form, "m_scanScanMenuItem");
+				Ui.Click(form, "m_scanScanMenuItem");
 				Ui.WaitUntil(() => Document.CurrentDocument.PageCount == 1);
 				Ui.ExpectMessage(DialogResult.OK);
-				Click(form, "m_pageOrientationScanMenuItem");
+				Ui.Click(form, "m_pageOrientationScanMenuItem");
 				Assert.Equal(new[] { title + Resources.DialogTextPageOrientationNoPage, title + Resources.DialogTextPageOrientationPortraitUpsideDown }, Ui.Messages);
 			});
 		}
@@ -179,8 +174,8 @@ namespace BelsaVan.Tests
 		{
 			Run((form, presenter, dir) =>
 			{
-				Click(form, "m_oneSecondStackTimeSettingsMenuItem");
-				Click(form, "m_manualStackTimeSettingsMenuItem");
+				Ui.Click(form, "m_oneSecondStackTimeSettingsMenuItem");
+				Ui.Click(form, "m_manualStackTimeSettingsMenuItem");
 				Feed(dir, "The quick brown fox jumps over the lazy dog");
 				Key(form, Keys.Space | Keys.Control);
 				Assert.Equal(MainPresenter.ApplicationState.ScanningStack, presenter.CurrentApplicationState);
@@ -203,7 +198,7 @@ namespace BelsaVan.Tests
 				Assert.Equal(3, Stack);
 				Assert.Equal(0, Document.CurrentDocument.PageCount);
 
-				Click(form, "m_recognizeStackScanMenuItem");
+				Ui.Click(form, "m_recognizeStackScanMenuItem");
 				Ui.WaitUntil(() => presenter.CurrentApplicationState == Ready);
 				Assert.Equal(2, Document.CurrentDocument.PageCount);
 				Assert.Contains("fox", Document.CurrentDocument.Pages[0].Text);
@@ -219,9 +214,9 @@ namespace BelsaVan.Tests
 		{
 			Run((form, presenter, dir) =>
 			{
-				Click(form, "m_oneSecondStackTimeSettingsMenuItem");
+				Ui.Click(form, "m_oneSecondStackTimeSettingsMenuItem");
 				Feed(dir, "Delta page");
-				Click(form, "m_startStackScanMenuItem");
+				Ui.Click(form, "m_startStackScanMenuItem");
 				Ui.WaitUntil(() => Stack >= 2, 60000);
 				Ui.Expect<PageStackDialog>(d => d.DialogResult = DialogResult.Retry);
 				Key(form, Keys.Escape);
@@ -234,7 +229,7 @@ namespace BelsaVan.Tests
 				Ui.WaitUntil(() => Ui.PendingAnswers == 0 && presenter.CurrentApplicationState == Ready);
 				Assert.True(Stack > first);
 
-				Click(form, "m_discardStackScanMenuItem");
+				Ui.Click(form, "m_discardStackScanMenuItem");
 				Assert.Equal(0, Stack);
 			});
 		}

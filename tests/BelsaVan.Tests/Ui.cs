@@ -144,6 +144,31 @@ namespace BelsaVan.Tests
 			}
 		}
 
+		/// <summary>Clicks a menu item of the form, as a user does.</summary>
+		public static void Click(Form form, string menuItem)
+		{
+			Field<ToolStripMenuItem>(form, menuItem).PerformClick();
+		}
+
+		/// <summary>Presses a dialog's OK button; a dialog that stays open is closed with Abort.</summary>
+		public static void Ok(Form dialog)
+		{
+			Field<Button>(dialog, "m_okButton").PerformClick();
+			if (dialog.DialogResult == DialogResult.None)
+				dialog.DialogResult = DialogResult.Abort;
+		}
+
+		/// <summary>Makes a new current document of these pages (a "^" line is a heading).</summary>
+		public static Document Load(params string[] pages)
+		{
+			Document doc = Document.Create();
+			Document.CurrentDocument.Close();
+			Document.CurrentDocument = doc;
+			foreach (string text in pages)
+				doc.AddPage(Page.CreateFromString(text));
+			return doc;
+		}
+
 		/// <summary>A private field of a form, such as a menu item.</summary>
 		public static T Field<T>(object owner, string name)
 		{
