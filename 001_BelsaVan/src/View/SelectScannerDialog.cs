@@ -49,8 +49,8 @@ namespace BelsaVan.View
         }
 
         /// <summary>
-        /// Selects the preferred scanner, found as the same object or else by manufacturer and
-        /// model (the scanner lists are built anew on each request), otherwise the first one.
+        /// Selects the preferred scanner, found by manufacturer and model (the scanner lists are
+        /// built anew on each request), otherwise the first one.
         /// </summary>
         private void SelectScannerDialog_Load(object sender, EventArgs e)
         {
@@ -64,17 +64,13 @@ namespace BelsaVan.View
             if (m_scannerListBox.Items.Count > 0)
             {
                 int nItem = 0;
-                for (int i = m_scannerListBox.Items.Count - 1; i >= 0; -- i)
+                for (int i = 0; i < m_scannerListBox.Items.Count; ++ i)
                 {
                     IScanner scanner = (IScanner)m_scannerListBox.Items[i];
-                    if (scanner == m_preferredScanner)
-                    {
-                        nItem = i;
-                        break;
-                    }
                     if ((m_preferredScanner != null) && (scanner.Manufacturer == m_preferredScanner.Manufacturer) && (scanner.Model == m_preferredScanner.Model))
                     {
                         nItem = i;
+                        break;
                     }
                 }
                 m_scannerListBox.SelectedIndex = nItem;
