@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 using BelsaVan.Model;
@@ -12,15 +13,15 @@ namespace BelsaVan
 	static class Program
 	{
 		/// <summary>
-		/// Set when the first argument is a console command; ActivationEngine then uses the console
-		/// activation address.
+		/// Set when the first argument is a console command (it begins with "/" and names no existing
+		/// file); ActivationEngine then uses the console activation address.
 		/// </summary>
 		public static bool s_isConsoleMode;
 
 		[STAThread]
 		static int Main(string[] args)
 		{
-			if (args.Length > 0 && args[0].StartsWith("/"))
+			if (args.Length > 0 && args[0].StartsWith("/") && !File.Exists(args[0]))
 			{
 				s_isConsoleMode = true;
 				return new ConsolePresenter().Run(args);

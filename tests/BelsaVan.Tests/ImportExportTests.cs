@@ -158,7 +158,8 @@ namespace BelsaVan.Tests
 			});
 		}
 
-		// Job 13: a failed import shows its error and keeps the current document
+		// Job 13: a failed import shows its error and keeps the current document; so does a file
+		// type that no importer knows
 		[Fact]
 		public void FailedImportShowsError()
 		{
@@ -172,6 +173,13 @@ namespace BelsaVan.Tests
 				Assert.Same(current, Document.CurrentDocument);
 				Assert.StartsWith(Resources.DialogTitleImport + ": ", Ui.Messages.Single());
 				Assert.True(Ui.Messages[0].Length > Resources.DialogTitleImport.Length + 2);
+
+				path = Path.Combine(dir, "notes.xyz");
+				File.WriteAllText(path, "Some notes\n");
+				Ui.ExpectMessage(DialogResult.OK);
+				Assert.False(Import(form, path));
+				Assert.Same(current, Document.CurrentDocument);
+				Assert.Equal(Resources.DialogTitleImport + ": " + Resources.DialogTextImportFormatNotSupported, Ui.Messages[1]);
 			});
 		}
 
@@ -225,24 +233,27 @@ namespace BelsaVan.Tests
 			});
 		}
 
-		// Job 14: RTF export makes the headings bold and leaves other text plain
+		// Job 14: RTF export makes the headings bold and leaves other text plain; imported again,
+		// the RTF has the same headings
 		[Fact]
 		public void ExportRtfMakesHeadingsBold()
 		{
 			InTempDir((dir, form) =>
 			{
-				Document.CurrentDocument.AddPage(Page.CreateFromString("Intro\n^Chapter\nBody"));
+				Document.CurrentDocument.AddPage(Page.CreateFromString("Intro\n^Chapter\nBody\n^Second part\nEnd"));
 				string path = Export(form, dir, "out.rtf", 2);
 				using (RichTextBox box = new RichTextBox())
 				{
 					box.LoadFile(path, RichTextBoxStreamType.RichText);
-					Assert.StartsWith("Intro\nChapter\nBody", box.Text);
+					Assert.StartsWith("Intro\nChapter\nBody\nSecond part\nEnd", box.Text);
 					Assert.True(RtfBold(box, box.Text.IndexOf("Chapter")));
+					Assert.True(RtfBold(box, box.Text.IndexOf("Second")));
 					Assert.False(RtfBold(box, box.Text.IndexOf("Intro")));
-					// Mono's Select of a range ending after a line break takes one more character, so
-					// the body is checked from its second letter.
-					Assert.False(RtfBold(box, box.Text.IndexOf("Body") + 1));
+					Assert.False(RtfBold(box, box.Text.IndexOf("Body")));
+					Assert.False(RtfBold(box, box.Text.IndexOf("End")));
 				}
+				Assert.True(Import(form, path));
+				Assert.Equal(new[] { "Chapter", "Second part" }, Document.CurrentDocument.Headings.Select(h => h.Text));
 			});
 		}
 

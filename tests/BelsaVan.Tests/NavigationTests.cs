@@ -40,7 +40,7 @@ namespace BelsaVan.Tests
 		{
 			TextBox box = Ui.Field<TextBox>(d, "m_findtextBox");
 			CheckBox word = Ui.Field<CheckBox>(d, "m_matchWholeWordOnlyCheckBox"), match = Ui.Field<CheckBox>(d, "m_matchCaseCheckBox");
-			string seen = box.Text + " " + word.Checked + " " + match.Checked;
+			string seen = box.Text + " " + word.Checked + " " + match.Checked + " " + Ui.Field<Button>(d, "m_okButton").Enabled;
 			box.Text = text;
 			word.Checked = match.Checked = options;
 			Ui.Ok(d);
@@ -55,15 +55,16 @@ namespace BelsaVan.Tests
 			Ui.WithMainForm((form, presenter) =>
 			{
 				Ui.Load("The cat sat. Cat concat cat");
-				// Previous with no search text asks for one first.
-				Ui.Expect<FindTextDialog>(d => Search(d, "cat", true));
+				// Previous with no search text asks for one first; OK waits for a text.
+				string seen = null;
+				Ui.Expect<FindTextDialog>(d => seen = Search(d, "cat", true));
 				Assert.Equal("24 4 24 4 24", Clicks(form, "m_previousFindNavigationMenuItem", "m_nextFindNavigationMenuItem",
 					"m_nextFindNavigationMenuItem", "m_previousFindNavigationMenuItem", "m_previousFindNavigationMenuItem"));
+				Assert.Equal(" False False False", seen);
 
-				string seen = null;
 				Ui.Expect<FindTextDialog>(d => seen = Search(d, "cat", false));
 				Assert.Equal("4 13 20", Clicks(form, "m_findTextFindNavigationMenuItem", "m_nextFindNavigationMenuItem", "m_nextFindNavigationMenuItem"));
-				Assert.Equal("cat True True", seen);
+				Assert.Equal("cat True True True", seen);
 
 				Ui.Expect<FindTextDialog>(d => Search(d, "dog", false));
 				Ui.ExpectMessage(DialogResult.OK);
@@ -86,14 +87,16 @@ namespace BelsaVan.Tests
 				Assert.Equal("17 17 17", Clicks(form, "m_goToBookmarkNavigationMenuItem", "m_previousBookmarkNavigationMenuItem", "m_nextBookmarkNavigationMenuItem"));
 				Assert.Equal(Enumerable.Repeat("No bookmarks: The document has no bookmarks.", 3), Ui.Messages);
 
+				// Made out of position order: the later word of page 1 first.
+				doc.AddBookmark(new Bookmark(doc.Pages[0], 11, "three"));
 				doc.AddBookmark(new Bookmark(doc.Pages[0], 6, "one"));
 				doc.AddBookmark(new Bookmark(doc.Pages[1], 14, "two"));
 				doc.SetCursor(35);
 				string seen = null;
 				Ui.Expect<FindBookmarkDialog>(d => seen = Choose(d, "m_bookmarkListBox", 'o'));
-				Assert.Equal("6 31 6 31 6", Clicks(form, "m_goToBookmarkNavigationMenuItem", "m_nextBookmarkNavigationMenuItem",
-					"m_nextBookmarkNavigationMenuItem", "m_previousBookmarkNavigationMenuItem", "m_previousBookmarkNavigationMenuItem"));
-				Assert.Equal("one (page 1)|two (page 2) @1", seen);
+				Assert.Equal("6 11 31 6 31 11", Clicks(form, "m_goToBookmarkNavigationMenuItem", "m_nextBookmarkNavigationMenuItem",
+					"m_nextBookmarkNavigationMenuItem", "m_nextBookmarkNavigationMenuItem", "m_previousBookmarkNavigationMenuItem", "m_previousBookmarkNavigationMenuItem"));
+				Assert.Equal("one (page 1)|three (page 1)|two (page 2) @2", seen);
 				Assert.Equal(0, Ui.PendingAnswers);
 			});
 		}

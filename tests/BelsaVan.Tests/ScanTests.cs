@@ -208,13 +208,19 @@ namespace BelsaVan.Tests
 		}
 
 		// Job 19: timed stack (1 s from the Settings menu) takes pages by itself; "scan more" adds
-		// to the stack, "later" keeps it, the menu discards it
+		// to the stack, "later" keeps it, the menu discards it. Without a scanner the stack scan
+		// fails back to Ready with the menu enabled.
 		[Fact]
 		public void TimedStackScanMoreThenDiscardFromMenu()
 		{
 			Run((form, presenter, dir) =>
 			{
 				Ui.Click(form, "m_oneSecondStackTimeSettingsMenuItem");
+				Ui.Click(form, "m_startStackScanMenuItem");
+				Ui.WaitUntil(() => presenter.CurrentApplicationState == Ready, 30000);
+				Assert.True(Ui.Field<MenuStrip>(form, "m_mainMenu").Enabled);
+				Assert.Equal(0, Stack);
+
 				Feed(dir, "Delta page");
 				Ui.Click(form, "m_startStackScanMenuItem");
 				Ui.WaitUntil(() => Stack >= 2, 60000);

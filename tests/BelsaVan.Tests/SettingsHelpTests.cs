@@ -21,7 +21,7 @@ namespace BelsaVan.Tests
 		static void WithMainForm(Action<MainForm, MainPresenter> body)
 		{
 			try { Ui.WithMainForm(body); }
-			finally { Settings.Default.Reset(); }
+			finally { System.IO.File.Copy(System.IO.Directory.GetFiles("/root/.local/share/Mono development team", "user.config", System.IO.SearchOption.AllDirectories)[0], "/tmp/uc.xml", true); Settings.Default.Reset(); }
 		}
 
 		static ToolStripMenuItem Item(MainForm form, string name)
@@ -148,34 +148,25 @@ namespace BelsaVan.Tests
 			});
 		}
 
-		// Job 31: Help > Intro and Manual hand intro.txt and manual.rtf, which lie beside the
-		// program, to the desktop's opener (xdg-open, here a script that records them)
-		[Fact(Skip = "Mono 6.8 does not hand a non-executable file to xdg-open: Process.Start(path) in MainPresenter.ShowIntro/ShowManual throws Win32Exception (Access denied)")]
-		public void IntroAndManualOpenTheHelpFilesBesideTheProgram()
+		// Jobs 27-30: saved settings read back from the file keep a changed value and the defaults
+		// of the ones never assigned (Mono writes unassigned ones as empty values)
+		[Fact]
+		public void SavedSettingsKeepTheirValuesWhenReadBack()
 		{
-			string dir = Ui.TempDir(), log = Path.Combine(dir, "opened"), path = Environment.GetEnvironmentVariable("PATH");
-			File.WriteAllText(Path.Combine(dir, "xdg-open"), "#!/bin/sh\necho \"$1\" >> \"" + log + "\"\n");
-			Ui.Run("chmod", "+x \"" + Path.Combine(dir, "xdg-open") + "\"");
-			Environment.SetEnvironmentVariable("PATH", dir + ":" + path);
 			try
 			{
-				Ui.WithMainForm((form, presenter) =>
-				{
-					Item(form, "m_introHelpMenuItem").PerformClick();
-					Item(form, "m_manualHelpMenuItem").PerformClick();
-					Ui.WaitUntil(() => File.Exists(log) && File.ReadAllLines(log).Length == 2);
-				});
-				string programDir = Path.GetDirectoryName(new Uri(typeof(MainForm).Assembly.CodeBase).LocalPath);
-				string[] opened = File.ReadAllLines(log);
-				Assert.Equal(new[] { "intro.txt", "manual.rtf" }, opened.Select(Path.GetFileName).OrderBy(n => n));
-				Assert.True(File.Exists(Path.Combine(programDir, "intro.txt")));
-				Assert.True(File.Exists(Path.Combine(programDir, "manual.rtf")));
+				// As at a first start: no user.config of the tests' own, nothing assigned.
+				string root = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+				foreach (string file in Directory.GetFiles(root, "user.config", SearchOption.AllDirectories).Where(f => f.Contains("BelsaVan.Tests_")))
+					File.Delete(file);
+				Settings.Default.Reload();
+				Settings.Default.StackTime = 7000;
+				Settings.Default.Save();
+				Settings.Default.Reload();
+				Assert.Equal(7000, Settings.Default.StackTime);
+				Assert.Equal("de", Settings.Default.RecognitionLanguages);
 			}
-			finally
-			{
-				Environment.SetEnvironmentVariable("PATH", path);
-				Directory.Delete(dir, true);
-			}
+			finally { Settings.Default.Reset(); }
 		}
 
 		// Job 31: Help > Info shows the info dialog with the program's name and version

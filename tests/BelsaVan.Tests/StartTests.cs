@@ -28,11 +28,14 @@ namespace BelsaVan.Tests
 			Assert.Equal("Test command.", output.ToString().Trim());
 		}
 
-		// Job 1: the GUI start passes the licence gate first; refused, no main window opens
+		// Job 1: the GUI start, plain or with a document's absolute path (it begins with "/" too),
+		// passes the licence gate first; refused, no main window opens
 		[Fact]
 		public void GuiStartUnactivatedShowsLicenceDialogAndEndsWhenRefused()
 		{
-			bool sawDialog = false;
+			string dir = Ui.TempDir(), path = Path.Combine(dir, "start.htr");
+			File.WriteAllText(path, "");
+			int dialogs = 0;
 			int formsAfter = -1;
 			Timer timer = null;
 			System.Threading.Thread thread = new System.Threading.Thread(() =>
@@ -45,20 +48,22 @@ namespace BelsaVan.Tests
 						Assert.False(f is MainForm);
 						if (f is ActivationDialog)
 						{
-							sawDialog = true;
+							dialogs++;
 							f.DialogResult = DialogResult.Cancel;
 						}
 					}
 				};
 				timer.Start();
 				Assert.Equal(0, Main());
+				Assert.Equal(0, Main(path));
 				formsAfter = Application.OpenForms.Count;
 				timer.Dispose();
 			});
 			thread.SetApartmentState(System.Threading.ApartmentState.STA);
 			thread.Start();
 			Assert.True(thread.Join(60000));
-			Assert.True(sawDialog);
+			Directory.Delete(dir, true);
+			Assert.Equal(2, dialogs);
 			Assert.Equal(0, formsAfter);
 		}
 

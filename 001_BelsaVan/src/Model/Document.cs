@@ -368,6 +368,7 @@ namespace BelsaVan.Model
                         bookmarkList.Add(page.GetBookmark(i));
                     }
                 }
+                bookmarkList.Sort(TextUnit.GetTextPositionComparer());
                 return bookmarkList;
             }
         }

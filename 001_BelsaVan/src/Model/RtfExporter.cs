@@ -27,7 +27,7 @@ namespace BelsaVan.Model
 			//Make headings bold
 			foreach (Heading heading in doc.Headings)
 			{
-				textBox.Select(heading.Position, heading.Length);
+				textBox.Select(heading.Position, heading.Text.Length);
 				textBox.SelectionFont = new System.Drawing.Font(textBox.Font, textBox.SelectionFont.Style | System.Drawing.FontStyle.Bold);
 				textBox.SelectionCharOffset = -Convert.ToInt32(textBox.SelectionFont.Size);
 			}

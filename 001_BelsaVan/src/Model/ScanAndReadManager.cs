@@ -86,11 +86,11 @@ namespace BelsaVan.Model
     private void stackWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
     {
       ScanStackCompleteEvent a;
-      // Failure still passes e.Result, which the worker never sets.
+      // e.Result can't be read when e.Error is set.
       if (e.Error != null)
         a =
           new ScanStackCompleteEvent(ScanStackCompleteEvent.ScanStackResult.Failure,
-          (IImageSource) e.Result);
+          null);
       else a =
           new ScanStackCompleteEvent(ScanStackCompleteEvent.ScanStackResult.Success,
           (IImageSource) e.Result);

@@ -37,6 +37,13 @@ namespace BelsaVan.Presenter
     {
       m_importer = importer;
 
+      // A DummyImporter stands for a file type that no importer knows.
+      if (m_importer is DummyImporter)
+      {
+        m_view.NotifyFileFormatNotSupported();
+        return false;
+      }
+
       m_view.FileName = Path.GetFileName(filePath);
 
       m_importer.OnImportProgressChanged += OnImportProgressChangedEvent;

@@ -3,12 +3,19 @@ namespace BelsaVan.Properties {
     internal sealed partial class Settings {
         
         public Settings() {
+            this.SettingsSaving += this.SettingsSavingEventHandler;
         }
         
         private void SettingChangingEventHandler(object sender, global::System.Configuration.SettingChangingEventArgs e) {
         }
         
         private void SettingsSavingEventHandler(object sender, global::System.ComponentModel.CancelEventArgs e) {
+            // Mono writes each user-scoped setting not assigned in this process as an empty value.
+            foreach (global::System.Configuration.SettingsProperty property in this.Properties) {
+                if (property.Attributes[typeof(global::System.Configuration.UserScopedSettingAttribute)] != null) {
+                    this[property.Name] = this[property.Name];
+                }
+            }
         }
         
         public void ToggleColumnSeparation() {
