@@ -24,10 +24,10 @@ namespace BelsaVan.Model
 				return;
 			}
 
-			//Make headings bold
+			//Make headings bold (the line without its line break, which Mono would format too)
 			foreach (Heading heading in doc.Headings)
 			{
-				textBox.Select(heading.Position, heading.Text.Length);
+				textBox.Select(heading.Position, heading.Length - 1);
 				textBox.SelectionFont = new System.Drawing.Font(textBox.Font, textBox.SelectionFont.Style | System.Drawing.FontStyle.Bold);
 				textBox.SelectionCharOffset = -Convert.ToInt32(textBox.SelectionFont.Size);
 			}
