@@ -21,7 +21,7 @@ namespace BelsaVan.Tests
 		static void WithMainForm(Action<MainForm, MainPresenter> body)
 		{
 			try { Ui.WithMainForm(body); }
-			finally { System.IO.File.Copy(System.IO.Directory.GetFiles("/root/.local/share/Mono development team", "user.config", System.IO.SearchOption.AllDirectories)[0], "/tmp/uc.xml", true); Settings.Default.Reset(); }
+			finally { Settings.Default.Reset(); }
 		}
 
 		static ToolStripMenuItem Item(MainForm form, string name)
