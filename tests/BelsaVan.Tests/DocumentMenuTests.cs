@@ -1,5 +1,8 @@
+using System.Collections;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 using BelsaVan.Model;
 using BelsaVan.Properties;
@@ -92,6 +95,13 @@ namespace BelsaVan.Tests
 				Assert.False(opened.HasUnsavedChanges);
 				Assert.StartsWith("book.htr - ", form.Text);
 				Assert.Equal(path, Settings.Default.LastOpenedDocumentFilePath);
+
+				// a file that holds something else is refused before any of it is built, and let go
+				string other = Path.Combine(dir, "other.htr");
+				using (FileStream stream = File.Create(other))
+					new BinaryFormatter().Serialize(stream, new Hashtable());
+				Assert.Throws<SerializationException>(() => Document.Open(other));
+				File.Open(other, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Close();
 			}));
 		}
 

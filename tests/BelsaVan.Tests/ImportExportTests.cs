@@ -231,6 +231,15 @@ namespace BelsaVan.Tests
 				Assert.Single(body.SelectNodes("h1").Cast<XmlNode>());
 				Assert.Contains("Body text", body.InnerText);
 			});
+
+			XhtmlWriter writer = new XhtmlWriter("Links");
+			writer.AddLink("Picture", "page1.png");
+			string links = Path.Combine(Ui.TempDir(), "links.html");
+			writer.Save(links);
+			XmlDocument linked = new XmlDocument();
+			linked.Load(links);
+			Assert.Equal("page1.png", linked.SelectSingleNode("/html/body/a/@href").Value);
+			Directory.Delete(Path.GetDirectoryName(links), true);
 		}
 
 		// Job 14: RTF export makes the headings bold and leaves other text plain; imported again,

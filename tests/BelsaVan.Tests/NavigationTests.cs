@@ -206,7 +206,7 @@ namespace BelsaVan.Tests
 		}
 
 		// StringHelper.SearchText: case, whole word (also next to punctuation), backward, and a
-		// match must lie wholly within the bounds.
+		// match must lie wholly within the bounds; a line starts after the line break before it.
 		[Fact]
 		public void SearchTextHonoursCaseWholeWordDirectionAndBounds()
 		{
@@ -221,6 +221,8 @@ namespace BelsaVan.Tests
 			Assert.Equal(11, StringHelper.SearchText(text, "cat", 0, 14, false, false, false));
 			Assert.Equal(-1, StringHelper.SearchText(text, "cat", 0, 3, false, true, false));
 			Assert.Equal(-1, StringHelper.SearchText("concat", "cat", 0, 5, false, false, true));
+			Assert.Equal(3, StringHelper.IndexOfLineStart("ab\ncd", 4));
+			Assert.Equal(0, StringHelper.IndexOfLineStart("ab\ncd", 1));
 		}
 
 		static Page AddPage(Document doc, string text, params int[] headings)

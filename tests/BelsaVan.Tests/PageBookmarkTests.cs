@@ -188,6 +188,11 @@ namespace BelsaVan.Tests
 			doc.RemovePage(1);
 			Assert.True(doc.IsEmpty);
 			Assert.Equal(0, doc.Cursor.Position);
+
+			doc.ReversePages();
+			AddPage(doc, "D\n", 0, "D");
+			Assert.Equal(1, doc.PageNumber);
+			Assert.Equal(0, doc.Cursor.Position);
 		}
 	}
 }

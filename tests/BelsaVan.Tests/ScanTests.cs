@@ -240,6 +240,46 @@ namespace BelsaVan.Tests
 			});
 		}
 
+		// Job 19: a stack page whose recognition throws ends the stack's recognition as a failure,
+		// back at Ready, with no page added
+		[Fact]
+		public void StackPageWhoseRecognitionThrowsIsAFailure()
+		{
+			Run((form, presenter, dir) =>
+			{
+				RecognizePageCompleteEvent.RecognizePageResult? result = null;
+				RecognizePageCompleteEventHandler done = (s, e) => result = e.Result;
+				ScanAndReadManager.Manager.RecognizePageComplete += done;
+				try
+				{
+					ScanAndReadManager.Manager.RecognizePage(new UnreadableImage());
+					Ui.WaitUntil(() => result != null);
+				}
+				finally
+				{
+					ScanAndReadManager.Manager.RecognizePageComplete -= done;
+				}
+				Assert.Equal(RecognizePageCompleteEvent.RecognizePageResult.Failure, result);
+				Assert.Equal(Ready, presenter.CurrentApplicationState);
+				Assert.Equal(0, Document.CurrentDocument.PageCount);
+			});
+		}
+
+		/// <summary>A page image that can't be read.</summary>
+		class UnreadableImage : IPageImage
+		{
+			public RecognitionResult Recognize(RecognitionSettings settings, Document targetDocument)
+			{
+				throw new IOException("The image can't be read.");
+			}
+
+			public event RecognitionProgressEventHandler RecognitionProgress { add { } remove { } }
+
+			public void SaveToFile(string filename) { }
+
+			public void Dispose() { }
+		}
+
 		// Job 19: the duplicate rule: a near copy of the previous page is a duplicate, another page
 		// or the first page of a stack (no previous text) is not
 		[Fact]

@@ -505,8 +505,9 @@ namespace BelsaVan.Model
         public CsdkOcrEngine()
         {
             bool connectedSuccesfully = false;
-            // Initialization is retried until every call succeeds, so the constructor blocks and
-            // never returns while licensing or scanner setup keeps failing.
+            int failedAttempts = 0;
+            // Initialization is tried three times, a second apart; the third failure is thrown to
+            // the caller instead of blocking the constructor for good.
             do
             {
                 try
@@ -518,6 +519,9 @@ namespace BelsaVan.Model
                 }
                 catch(Exception)
                 {
+                    if (++failedAttempts == 3)
+                        throw;
+                    System.Threading.Thread.Sleep(1000);
                 }
             }
             while (!connectedSuccesfully);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Runtime.CompilerServices;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
 
@@ -171,11 +172,15 @@ namespace BelsaVan.Model
         public void Save()
         {
             FileStream fileStream = new FileStream(m_filePath, FileMode.Create);
-
-            BinaryFormatter binaryFormatter = new BinaryFormatter();
-            binaryFormatter.Serialize(fileStream, this);
-
-            fileStream.Close();
+            try
+            {
+                BinaryFormatter binaryFormatter = new BinaryFormatter();
+                binaryFormatter.Serialize(fileStream, this);
+            }
+            finally
+            {
+                fileStream.Close();
+            }
 
             m_hasFile = true;
             m_hasUnsavedChanges = false;
@@ -189,16 +194,45 @@ namespace BelsaVan.Model
         public static Document Open(string filePath)
         {
             FileStream fileStream = new FileStream(filePath, FileMode.Open);
-
-            BinaryFormatter binaryFormatter = new BinaryFormatter();
-            Document newDocument = (Document)binaryFormatter.Deserialize(fileStream);
+            Document newDocument;
+            try
+            {
+                BinaryFormatter binaryFormatter = new BinaryFormatter();
+                binaryFormatter.Binder = new DocumentBinder();
+                newDocument = (Document)binaryFormatter.Deserialize(fileStream);
+            }
+            finally
+            {
+                fileStream.Close();
+            }
             newDocument.m_hasFile = true;
             newDocument.FilePath = filePath;        // 确保路径信息同步
             newDocument.m_hasUnsavedChanges = false;
 
-            fileStream.Close();
-
             return newDocument;
+        }
+
+        /// <summary>
+        /// Lets a document file name only the program's own types, lists and arrays of them and
+        /// strings; any other type stops the reading before an object of it is made.
+        /// </summary>
+        private sealed class DocumentBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(typeName + ", " + assemblyName);
+                Type checkedType = type;
+                while (checkedType != null && (checkedType.IsArray || (checkedType.IsGenericType
+                    && checkedType.GetGenericTypeDefinition() == typeof(List<>))))
+                {
+                    checkedType = checkedType.IsArray ? checkedType.GetElementType() : checkedType.GetGenericArguments()[0];
+                }
+                if (checkedType == null || (checkedType.Assembly != typeof(Document).Assembly && checkedType != typeof(string)))
+                {
+                    throw new SerializationException("A document file may not hold the type " + typeName + ".");
+                }
+                return type;
+            }
         }
 
         /// <summary>
@@ -339,7 +373,8 @@ namespace BelsaVan.Model
         {
             // 交换
             m_pageList.Reverse();
-            m_pageNumber = m_pageList.Count - m_pageNumber + 1;
+            // Page numbers start at 1, an empty document's too.
+            m_pageNumber = Math.Max(1, m_pageList.Count - m_pageNumber + 1);
 
             // 更新文档状态
             m_hasUnsavedChanges = true;

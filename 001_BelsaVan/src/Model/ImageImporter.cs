@@ -21,39 +21,51 @@ namespace BelsaVan.Model
 		{
 			IOcrEngine ocrEngine = CsdkOcrEngine.Engine;
 			IImageSource imageSource = ocrEngine.LoadImageFile(filePath);
-			int imagesCount = imageSource.ImageCount;
-			int prevProgress = 0;
-			for (int i = 0; i < imagesCount; i ++)
+			try
 			{
-				// Cancelling keeps the pages added so far.
-				if (IsCancelRequested)
+				int imagesCount = imageSource.ImageCount;
+				int prevProgress = 0;
+				for (int i = 0; i < imagesCount; i ++)
 				{
-					return;
-				}
-				IPageImage pageImage = imageSource.AcquireImage();
+					// Cancelling keeps the pages added so far.
+					if (IsCancelRequested)
+					{
+						return;
+					}
+					IPageImage pageImage = imageSource.AcquireImage();
 					
-                    RecognitionSettings rs = new RecognitionSettings();
-                    // With column separation off, each page is recognized as a single column.
-                    if (!Properties.Settings.Default.ColumnSeparation)
-                    {
-                        rs.SingleColumn = true;
-                    }
+	                    RecognitionSettings rs = new RecognitionSettings();
+	                    // With column separation off, each page is recognized as a single column.
+	                    if (!Properties.Settings.Default.ColumnSeparation)
+	                    {
+	                        rs.SingleColumn = true;
+	                    }
 
-			            RecognitionResult recResult = pageImage.Recognize(rs, document);
-				pageImage.Dispose();
-				Page page = recResult.Content;
-				document.AddPage(page);
-				// Percentage of images done; 4 images give 25, 50, 75 and 100. A value equal to
-				// the last one is not reported again.
-				int progress = (i + 1) * 100 / imagesCount;
-				if (prevProgress != progress)
-				{
-					ReportProgress(progress);
-					prevProgress = progress;
-				}			
+					RecognitionResult recResult;
+					try
+					{
+						recResult = pageImage.Recognize(rs, document);
+					}
+					finally
+					{
+						pageImage.Dispose();
+					}
+					Page page = recResult.Content;
+					document.AddPage(page);
+					// Percentage of images done; 4 images give 25, 50, 75 and 100. A value equal to
+					// the last one is not reported again.
+					int progress = (i + 1) * 100 / imagesCount;
+					if (prevProgress != progress)
+					{
+						ReportProgress(progress);
+						prevProgress = progress;
+					}			
+				}
 			}
-			
-			imageSource.Dispose();
+			finally
+			{
+				imageSource.Dispose();
+			}
 		}
 	}
 }

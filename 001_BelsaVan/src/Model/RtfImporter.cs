@@ -49,21 +49,25 @@ namespace BelsaVan.Model
             richTextBox.WordWrap = false;
             richTextBox.Multiline = true;
 
-            // If loading throws, the control is not disposed; the exception reaches DoWork and
+            // If loading throws, the control is still disposed; the exception reaches DoWork and
             // becomes a Failure result.
-            richTextBox.LoadFile(filePath, RichTextBoxStreamType.RichText);
+            try
+            {
+                richTextBox.LoadFile(filePath, RichTextBoxStreamType.RichText);
 
-            page.Append(richTextBox.Text);
+                page.Append(richTextBox.Text);
 
-            List<int> headingPositions = CalculateHeadingPositions(richTextBox);
+                List<int> headingPositions = CalculateHeadingPositions(richTextBox);
 
-            foreach (int headingPosition in headingPositions)
-			{
-                page.AddHeading(headingPosition);
+                foreach (int headingPosition in headingPositions)
+                {
+                    page.AddHeading(headingPosition);
+                }
             }
-	
-	
-            richTextBox.Dispose();
+            finally
+            {
+                richTextBox.Dispose();
+            }
         }
 
         /// <summary>

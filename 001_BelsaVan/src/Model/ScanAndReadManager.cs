@@ -58,8 +58,9 @@ namespace BelsaVan.Model
     private void recognitionWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
     {
       RecognizePageCompleteEvent a;
-      // A null result means recognition yielded no page content and is reported as failure.
-      if (e.Result != null)
+      // An error, or a null result (no page content), is reported as failure; e.Result can't be
+      // read when e.Error is set.
+      if (e.Error == null && e.Result != null)
         a =
         new RecognizePageCompleteEvent(
           RecognizePageCompleteEvent.RecognizePageResult.Success, (Page) e.Result);
@@ -77,9 +78,16 @@ namespace BelsaVan.Model
       RecognitionSettings recSettings = new RecognitionSettings();
       // Column separation off in the settings means the page is read as a single column.
       recSettings.SingleColumn = !Settings.Default.ColumnSeparation;
-      RecognitionResult recResult = img.Recognize(recSettings, Document.CurrentDocument);
-  		// The image is disposed here, so callers must not use it after RecognizePage.
-  		img.Dispose();
+      RecognitionResult recResult;
+      try
+      {
+        recResult = img.Recognize(recSettings, Document.CurrentDocument);
+      }
+      finally
+      {
+        // The image is disposed here, so callers must not use it after RecognizePage.
+        img.Dispose();
+      }
       e.Result = recResult.Content;
     }
 
@@ -203,7 +211,8 @@ namespace BelsaVan.Model
       Thread.CurrentThread.CurrentUICulture = newCulture;
       IScanner scanner = (IScanner) e.Argument;
 
-      // Connect to a scan progress event...
+      // Connect to a scan progress event, once however often this scanner is used.
+      scanner.ScanProgress -= new ScanProgressEventHandler(scanner_ScanProgress);
       scanner.ScanProgress += new ScanProgressEventHandler(scanner_ScanProgress);
 
       // Report that scanning has commenced.

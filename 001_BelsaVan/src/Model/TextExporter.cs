@@ -22,22 +22,28 @@ namespace BelsaVan.Model
 			int currentPage = 0;
 			int prevProgress = 0;
 
-			foreach (Page page in doc.Pages)
+			try
 			{
-				// Stored text uses '\n' alone, and the platform line break is written instead.
-				// Every page, the last one too, ends with a form feed.
-				string text = page.Text.Replace("\n", Environment.NewLine);
-				w.Write(text + "\x0c");
-				currentPage++;
-				// With zero pages the loop never runs, so there is no division by zero.
-				int progress = currentPage * 100 / totalPages;
-				if (progress != prevProgress)
+				foreach (Page page in doc.Pages)
 				{
-					ReportProgress(progress);
+					// Stored text uses '\n' alone, and the platform line break is written instead.
+					// Every page, the last one too, ends with a form feed.
+					string text = page.Text.Replace("\n", Environment.NewLine);
+					w.Write(text + "\x0c");
+					currentPage++;
+					// With zero pages the loop never runs, so there is no division by zero.
+					int progress = currentPage * 100 / totalPages;
+					if (progress != prevProgress)
+					{
+						ReportProgress(progress);
+					}
+					prevProgress = progress;
 				}
-				prevProgress = progress;
 			}
-			w.Close();
+			finally
+			{
+				w.Close();
+			}
 		}
 	}
 }

@@ -26,37 +26,41 @@ namespace BelsaVan.Model
             int percentDone = 0;
             int lastReportedPercentDone = 0;
 
-            // Every line, including the last one, gets a "\n" appended, so a file without a
-            // trailing newline still ends with one.
-            while( reader.Peek() >= 0 )
+            try
             {
-                builder.Append( reader.ReadLine() );
-                builder.Append( "\n" );
-
-                // Progress comes from the byte position of the underlying stream. The reader
-                // buffers ahead, so the value can jump early; for example, 4096 bytes read of an
-                // 8192-byte file reports 50 before those lines are consumed.
-                percentDone = (int)(reader.BaseStream.Position * 100 / reader.BaseStream.Length);
-                if( percentDone > lastReportedPercentDone )
+                // Every line, including the last one, gets a "\n" appended, so a file without a
+                // trailing newline still ends with one.
+                while( reader.Peek() >= 0 )
                 {
-                    this.ReportProgress( percentDone );
-                    lastReportedPercentDone = percentDone;
+                    builder.Append( reader.ReadLine() );
+                    builder.Append( "\n" );
+
+                    // Progress comes from the byte position of the underlying stream. The reader
+                    // buffers ahead, so the value can jump early; for example, 4096 bytes read of an
+                    // 8192-byte file reports 50 before those lines are consumed.
+                    percentDone = (int)(reader.BaseStream.Position * 100 / reader.BaseStream.Length);
+                    if( percentDone > lastReportedPercentDone )
+                    {
+                        this.ReportProgress( percentDone );
+                        lastReportedPercentDone = percentDone;
+                    }
+
+                    // On cancellation nothing is added to the document. Text read so far is discarded.
+                    if( IsCancelRequested )
+                    {
+                        return;
+                    }
                 }
 
-                // On cancellation nothing is added to the document. Text read so far is discarded.
-                if( IsCancelRequested )
-                {
-                    reader.Close();
-                    return;
-                }
+                // Appended the string to Document
+                Page page = new Page(document);
+                page.Append( builder.ToString() );
+                document.AddPage( page );
             }
-
-            // Appended the string to Document
-            Page page = new Page(document);
-            page.Append( builder.ToString() );
-            document.AddPage( page );
-
-            reader.Close();
+            finally
+            {
+                reader.Close();
+            }
         }
     }
 }

@@ -51,7 +51,7 @@ namespace BelsaVan.Model
      * \param text the text to display for the link
      * \param target the url of the image file
      *
-     * This method appends an "<a src=" element with the given text that
+     * This method appends an "<a href=" element with the given text that
      * refers the the given target(url).  Presumably "target" is a
      * relative URL to an image file located elsewhere.
      */
@@ -59,8 +59,7 @@ namespace BelsaVan.Model
     {
 			XmlElement link = xhtmlDocument.CreateElement("a");
 			link.AppendChild(xhtmlDocument.CreateTextNode(text));
-			// The attribute is named "src", not "href", so the target is stored under "src".
-			XmlAttribute attr = xhtmlDocument.CreateAttribute("src");
+			XmlAttribute attr = xhtmlDocument.CreateAttribute("href");
 			attr.Value = target;
 			link.Attributes.Append(attr);
 			body.AppendChild(link);

@@ -118,15 +118,15 @@ namespace BelsaVan.Tools
 		/// <returns>Position of the beginning of the line.</returns>
 		public static int IndexOfLineStart(string text, int position)
 		{
-			// A found '\n' is returned at its own index, not the index after it; "ab\ncd" at 4
-			// gives 2. Only the first line yields 0.
+			// The line starts after the '\n' found before it; "ab\ncd" at 4 gives 3. Only the
+			// first line yields 0.
 			int start = text.LastIndexOf('\n', position); //returns -1 in case of error
 			if (start < 0)
 			{
 				return 0;
 			}
 
-			return start;
+			return start + 1;
 		}
 
 		/// <summary>

@@ -824,6 +824,7 @@ namespace BelsaVan.View
 			dialog.NumberOfPages = PageStack.TheStack.ImageCount;
 
 			DialogResult result = dialog.ShowDialog();
+			dialog.Dispose();
 
 			switch (result)
 			{
