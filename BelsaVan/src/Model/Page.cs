@@ -211,26 +211,25 @@ namespace BelsaVan.Model
 		{
 			Page page = new Page(Model.Document.CurrentDocument);
 			{
-				string mt = text;
-				int Pos = 0;
+				int position = 0;
 				// Splitting on '\n' yields an extra empty last item when the text ends with a
 				// newline, and that item still appends "\n".
-				string[] liness = mt.Split('\n');
-				foreach (string lin in liness)
+				string[] lines = text.Split('\n');
+				foreach (string line in lines)
 				{
-					if (lin.StartsWith("^"))
+					if (line.StartsWith("^"))
 					{
-						page.Append(lin.Substring(1) + "\n");
-						page.AddHeading(Pos);
+						page.Append(line.Substring(1) + "\n");
+						page.AddHeading(position);
 						// The marker is dropped but the newline is kept, so the stripped line
-						// advances by lin.Length: "^Ab" adds "Ab\n", which is 3 characters.
-						Pos += lin.Length;
+						// advances by line.Length: "^Ab" adds "Ab\n", which is 3 characters.
+						position += line.Length;
 					}
 					else
 					{
-						page.Append(lin + "\n");
+						page.Append(line + "\n");
 						// Line text plus its newline.
-						Pos += lin.Length + 1;
+						position += line.Length + 1;
 					}
 				}
 			}
