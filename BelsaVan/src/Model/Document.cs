@@ -822,14 +822,14 @@ namespace BelsaVan.Model
         public Heading GetLastHeadingFromPosition(int position)
         {
             // 转换类型
-            IList<Heading> pageList = Headings;
-            List<TextUnit> newPageList = new List<TextUnit>(pageList.Count);
-            foreach (Heading page in pageList)
+            IList<Heading> headings = Headings;
+            List<TextUnit> textUnits = new List<TextUnit>(headings.Count);
+            foreach (Heading heading in headings)
             {
-                newPageList.Add(page);
+                textUnits.Add(heading);
             }
 
-            return (Heading)GetLastTextUnitFromPosition(position, newPageList);
+            return (Heading)GetLastTextUnitFromPosition(position, textUnits);
         }
 
         public Heading GetLastHeadingFromPosition()
@@ -840,14 +840,14 @@ namespace BelsaVan.Model
         public Bookmark GetLastBookmarkFromPosition(int position)
         {
             // 转换类型
-            IList<Bookmark> pageList = Bookmarks;
-            List<TextUnit> newPageList = new List<TextUnit>(pageList.Count);
-            foreach (Bookmark page in pageList)
+            IList<Bookmark> bookmarks = Bookmarks;
+            List<TextUnit> textUnits = new List<TextUnit>(bookmarks.Count);
+            foreach (Bookmark bookmark in bookmarks)
             {
-                newPageList.Add(page);
+                textUnits.Add(bookmark);
             }
 
-            return (Bookmark)GetLastTextUnitFromPosition(position, newPageList);
+            return (Bookmark)GetLastTextUnitFromPosition(position, textUnits);
         }
 
         public Bookmark GetLastBookmarkFromPosition()
