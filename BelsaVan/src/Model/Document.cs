@@ -149,9 +149,7 @@ namespace BelsaVan.Model
         /// <returns>新文档对象</returns>
         public static Document Create()
         {
-            Document newDocument = new Document(Document.DefaultFilePath);
-
-            return newDocument;
+            return new Document(Document.DefaultFilePath);
         }
 
         /// <summary>
@@ -161,9 +159,7 @@ namespace BelsaVan.Model
         /// <returns>新文档对象</returns>
         public static Document Create(string filePath)
         {
-            Document newDocument = new Document(filePath);
-
-            return newDocument;
+            return new Document(filePath);
         }
 
         /// <summary>
