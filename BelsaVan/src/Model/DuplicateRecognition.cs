@@ -18,14 +18,14 @@ namespace BelsaVan.Model
             int size1 = s1.Length;
             int size2 = s2.Length;
             int levenshteinDistance;
-            double percentageOfDifference;
+            double similarity;
             bool isDuplicate;
 
             levenshteinDistance = LevenshteinDistance(s1, s2);
             double maxLength = Convert.ToDouble(Math.Max(size1, size2));
-            percentageOfDifference = (maxLength - levenshteinDistance) / maxLength;
+            similarity = (maxLength - levenshteinDistance) / maxLength;
 
-            if (percentageOfDifference > 0.75)
+            if (similarity > 0.75)
             {
                 isDuplicate = true;
             }
