@@ -113,12 +113,12 @@ namespace BelsaVan.Model
 				{
 					return false;
 				}
-				int m_connectionStatus = m_ocxContainer.TheOcx.GetConnectionStatus();
+				int connectionStatus = m_ocxContainer.TheOcx.GetConnectionStatus();
 				// 0 - initialization of driver for camera failed
 				// 1 - no connected cameras
 				// 2 - camera failed to open
 				// 3 - camera opened successfully
-				if (m_connectionStatus != 3)
+				if (connectionStatus != 3)
 				{
 					return false;
 				}
