@@ -176,10 +176,10 @@ namespace BelsaVan.Model
       {
         ScanProgress(this, new ScanProgressEvent(100));
       }
-      IPageImage img2 = img.AcquireImage();
+      IPageImage pageImage = img.AcquireImage();
       // The loaded source is disposed once the page image is taken from it.
       img.Dispose();
-      return img2;
+      return pageImage;
     }
 
     public string Manufacturer
