@@ -111,8 +111,8 @@ namespace BelsaVan.Model
 
     public void DetectRest()
     {
-      Bitmap webcamFrameManaged = new Bitmap(400, 300);
-      UnmanagedImage previousFrame = UnmanagedImage.FromManagedImage(webcamFrameManaged);
+      Bitmap blankFrame = new Bitmap(400, 300);
+      UnmanagedImage previousFrame = UnmanagedImage.FromManagedImage(blankFrame);
       UnmanagedImage currentFrame = webcamFrame.Clone();
       while(restDetectionActive)
       {
