@@ -170,8 +170,8 @@ namespace BelsaVan.Model
 
             String text ="default placeholder"; 
 
-            // Lines starting with "^" in these texts appear to carry heading information for the
-            // page, judging by their placement before short titles. Consecutive cases continue
+            // Lines starting with "^" in these texts are headings, which Page.CreateFromString
+            // marks as such on the page. Consecutive cases continue
             // each other mid-sentence and mid-word, so they only read correctly in order.
             switch (m_pageCount)
             {
