@@ -267,7 +267,7 @@ namespace BelsaVan.Model
         #endregion
 
         /// <summary>
-        /// Scan one paper, and convert the paper into PapegeImage, which can be sent to document.
+        /// Scan one paper, and convert the paper into PageImage, which can be sent to document.
         /// </summary>
         public PageImage Scan()
         {
