@@ -111,8 +111,8 @@ namespace BelsaVan.Model
 
     public void DetectRest()
     {
-      Bitmap webcamFrameManaged = new Bitmap(400, 300);
-      UnmanagedImage previousFrame = UnmanagedImage.FromManagedImage(webcamFrameManaged);
+      Bitmap blankFrame = new Bitmap(400, 300);
+      UnmanagedImage previousFrame = UnmanagedImage.FromManagedImage(blankFrame);
       UnmanagedImage currentFrame = webcamFrame.Clone();
       while(restDetectionActive)
       {
@@ -176,10 +176,10 @@ namespace BelsaVan.Model
       {
         ScanProgress(this, new ScanProgressEvent(100));
       }
-      IPageImage img2 = img.AcquireImage();
+      IPageImage pageImage = img.AcquireImage();
       // The loaded source is disposed once the page image is taken from it.
       img.Dispose();
-      return img2;
+      return pageImage;
     }
 
     public string Manufacturer
