@@ -140,13 +140,13 @@ namespace BelsaVan.Tools
 		{
 			// "ab\ncd" from 0 gives 2. From 3 it gives 5, the text length, because the last line
 			// has no '\n'. A position on a '\n' returns itself.
-			int start = text.IndexOf('\n', position);
-			if (start < 0)
+			int end = text.IndexOf('\n', position);
+			if (end < 0)
 			{
 				return text.Length;
 			}
 
-			return start;
+			return end;
 		}
 		#endregion
 
