@@ -19,10 +19,10 @@ namespace BelsaVan.Tools
 		{
 			m_listBox = listBox;
 			m_findString = new StringBuilder();
-			m_listBox.KeyPress += new KeyPressEventHandler(headingListBox_KeyPress);
+			m_listBox.KeyPress += new KeyPressEventHandler(listBox_KeyPress);
 		}
 
-		private void headingListBox_KeyPress(object sender, KeyPressEventArgs e)
+		private void listBox_KeyPress(object sender, KeyPressEventArgs e)
 		{
 			// Every key press is marked handled, so the list box's own first-letter search never
 			// runs.
