@@ -10,7 +10,7 @@ namespace BelsaVan.Tools
 		/// <summary>
 		/// DateTime ticks are 100 ns each, so this is one second.
 		/// </summary>
-		const long TicksPerSecond = 10000000L;
+		const long TicksPerSecond = TimeSpan.TicksPerSecond;
 		ListBox m_listBox;
 		StringBuilder m_findString;
 		long m_lastKeyPressTicks;
