@@ -71,8 +71,8 @@ namespace BelsaVan.Model
      */
     public void AddBr()
     {
-			XmlElement link = xhtmlDocument.CreateElement("br");
-			body.AppendChild(link);
+			XmlElement br = xhtmlDocument.CreateElement("br");
+			body.AppendChild(br);
     }
 
     //! Append plain text to the document.
