@@ -10,7 +10,7 @@ namespace BelsaVan.Tools
 		/// <summary>
 		/// DateTime ticks are 100 ns each, so this is one second.
 		/// </summary>
-		const long TicksPerSecond = 10000000L;
+		const long TicksPerSecond = TimeSpan.TicksPerSecond;
 		ListBox m_listBox;
 		StringBuilder m_findString;
 		long m_lastKeyPressTicks;
@@ -19,10 +19,10 @@ namespace BelsaVan.Tools
 		{
 			m_listBox = listBox;
 			m_findString = new StringBuilder();
-			m_listBox.KeyPress += new KeyPressEventHandler(headingListBox_KeyPress);
+			m_listBox.KeyPress += new KeyPressEventHandler(listBox_KeyPress);
 		}
 
-		private void headingListBox_KeyPress(object sender, KeyPressEventArgs e)
+		private void listBox_KeyPress(object sender, KeyPressEventArgs e)
 		{
 			// Every key press is marked handled, so the list box's own first-letter search never
 			// runs.
