@@ -510,9 +510,7 @@ namespace BelsaVan.Presenter
                 case ScanAndReadCompleteEvent.ScanAndReadResult.Success:
                     // The page content is added to the document, while the orientation is read
                     // from the recognition result separately.
-                    Page copiedRecognizedPage = e.TheRecognizedPage.Content;
-
-                    Document.CurrentDocument.AddPage(copiedRecognizedPage);
+                    Document.CurrentDocument.AddPage(e.TheRecognizedPage.Content);
 
                     // Update page orientation
                     m_pageOrientation = e.TheRecognizedPage.Orientation;
