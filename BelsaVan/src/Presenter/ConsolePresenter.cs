@@ -50,8 +50,7 @@ namespace BelsaVan.Presenter
 					return registerLicense(arguments);
 				// error
 				default:
-                    // Unknown commands and the wrong case of a misspelled one return 3; matching
-                    // ignores case.
+                    // Unknown commands return 3; matching ignores case.
                     return (int)ErrorCode.INVALID_ARGUMENT;					
 			}	           
 		}

@@ -29,7 +29,7 @@ namespace BelsaVan.Presenter
 
 
         /// <summary>
-        /// Sets or gets the currently viewed document position.
+        /// Sets the currently viewed document position.
         /// </summary>
         public int DocumentPosition
         {

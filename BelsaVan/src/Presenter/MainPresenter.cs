@@ -252,9 +252,7 @@ namespace BelsaVan.Presenter
             {
                 Document newDocument = Document.Create();
 
-                // The old document is closed before the swap, while it is still CurrentDocument,
-                // so the replacing event unsubscribes the handlers of the document that is
-                // actually current.
+                // The old document is closed before the swap, while it is still CurrentDocument.
                 Document.CurrentDocument.Close();
                 Document.CurrentDocument = newDocument;
             }
