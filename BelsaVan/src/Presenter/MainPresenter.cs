@@ -252,9 +252,7 @@ namespace BelsaVan.Presenter
             {
                 Document newDocument = Document.Create();
 
-                // The old document is closed before the swap, while it is still CurrentDocument,
-                // so the replacing event unsubscribes the handlers of the document that is
-                // actually current.
+                // The old document is closed before the swap, while it is still CurrentDocument.
                 Document.CurrentDocument.Close();
                 Document.CurrentDocument = newDocument;
             }
@@ -510,9 +508,7 @@ namespace BelsaVan.Presenter
                 case ScanAndReadCompleteEvent.ScanAndReadResult.Success:
                     // The page content is added to the document, while the orientation is read
                     // from the recognition result separately.
-                    Page copiedRecognizedPage = e.TheRecognizedPage.Content;
-
-                    Document.CurrentDocument.AddPage(copiedRecognizedPage);
+                    Document.CurrentDocument.AddPage(e.TheRecognizedPage.Content);
 
                     // Update page orientation
                     m_pageOrientation = e.TheRecognizedPage.Orientation;
