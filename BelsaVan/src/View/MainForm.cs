@@ -1357,7 +1357,7 @@ namespace BelsaVan.View
 			this.m_presenter.SetStackTime(3000);
 		}
 
-		private void m_TwentySecondStackTimeSettingsMenuItem_Click(object sender, EventArgs e)
+		private void m_twentySecondStackTimeSettingsMenuItem_Click(object sender, EventArgs e)
 		{
 			this.m_presenter.SetStackTime(20000);
 		}
@@ -1813,7 +1813,7 @@ namespace BelsaVan.View
 
 			resources.ApplyResources(this.m_twentySecondStackTimeSettingsMenuItem, "m_twentySecondStackTimeSettingsMenuItem");
 			this.m_twentySecondStackTimeSettingsMenuItem.Name = "m_twentySecondStackTimeSettingsMenuItem";
-			this.m_twentySecondStackTimeSettingsMenuItem.Click += new EventHandler(this.m_TwentySecondStackTimeSettingsMenuItem_Click);
+			this.m_twentySecondStackTimeSettingsMenuItem.Click += new EventHandler(this.m_twentySecondStackTimeSettingsMenuItem_Click);
 
 			resources.ApplyResources(this.m_sixtySecondStackTimeSettingsMenuItem, "m_sixtySecondStackTimeSettingsMenuItem");
 			this.m_sixtySecondStackTimeSettingsMenuItem.Name = "m_sixtySecondStackTimeSettingsMenuItem";
