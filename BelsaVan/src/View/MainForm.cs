@@ -540,8 +540,7 @@ namespace BelsaVan.View
 			desiredPath = string.Empty;
 
 			OpenFileDialog openDialog = new OpenFileDialog();
-			string filterString = "HTR (*.htr)|*.htr";
-			openDialog.Filter = filterString;
+			openDialog.Filter = "HTR (*.htr)|*.htr";
 			
 			openDialog.DefaultExt = "htr";
 		
@@ -567,9 +566,7 @@ namespace BelsaVan.View
 			SaveFileDialog saveDialog = new SaveFileDialog();
 			saveDialog.DefaultExt = "htr";
 
-			string filterString = "HTR (*.htr)|*.htr";
-
-			saveDialog.Filter = filterString;
+			saveDialog.Filter = "HTR (*.htr)|*.htr";
 			saveDialog.AddExtension = true;
 			// Keeps the folder the user navigated to as the current directory for later dialogs.
 			// The export dialog restores it instead.
