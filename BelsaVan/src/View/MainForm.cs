@@ -540,8 +540,7 @@ namespace BelsaVan.View
 			desiredPath = string.Empty;
 
 			OpenFileDialog openDialog = new OpenFileDialog();
-			string filterString = "HTR (*.htr)|*.htr";
-			openDialog.Filter = filterString;
+			openDialog.Filter = "HTR (*.htr)|*.htr";
 			
 			openDialog.DefaultExt = "htr";
 		
@@ -567,9 +566,7 @@ namespace BelsaVan.View
 			SaveFileDialog saveDialog = new SaveFileDialog();
 			saveDialog.DefaultExt = "htr";
 
-			string filterString = "HTR (*.htr)|*.htr";
-
-			saveDialog.Filter = filterString;
+			saveDialog.Filter = "HTR (*.htr)|*.htr";
 			saveDialog.AddExtension = true;
 			// Keeps the folder the user navigated to as the current directory for later dialogs.
 			// The export dialog restores it instead.
@@ -1357,7 +1354,7 @@ namespace BelsaVan.View
 			this.m_presenter.SetStackTime(3000);
 		}
 
-		private void m_TwentySecondStackTimeSettingsMenuItem_Click(object sender, EventArgs e)
+		private void m_twentySecondStackTimeSettingsMenuItem_Click(object sender, EventArgs e)
 		{
 			this.m_presenter.SetStackTime(20000);
 		}
@@ -1813,7 +1810,7 @@ namespace BelsaVan.View
 
 			resources.ApplyResources(this.m_twentySecondStackTimeSettingsMenuItem, "m_twentySecondStackTimeSettingsMenuItem");
 			this.m_twentySecondStackTimeSettingsMenuItem.Name = "m_twentySecondStackTimeSettingsMenuItem";
-			this.m_twentySecondStackTimeSettingsMenuItem.Click += new EventHandler(this.m_TwentySecondStackTimeSettingsMenuItem_Click);
+			this.m_twentySecondStackTimeSettingsMenuItem.Click += new EventHandler(this.m_twentySecondStackTimeSettingsMenuItem_Click);
 
 			resources.ApplyResources(this.m_sixtySecondStackTimeSettingsMenuItem, "m_sixtySecondStackTimeSettingsMenuItem");
 			this.m_sixtySecondStackTimeSettingsMenuItem.Name = "m_sixtySecondStackTimeSettingsMenuItem";
