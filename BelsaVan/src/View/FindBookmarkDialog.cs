@@ -120,7 +120,7 @@ namespace BelsaVan.View
             // IndexFromPoint returns -1 when the double-click lands below the last item, so empty
             // space never confirms the dialog.
             int item_index = m_bookmarkListBox.IndexFromPoint(e.Location);
-            if (item_index != -1)
+            if (item_index != ListBox.NoMatches)
             {
                 m_okButton.PerformClick();
             }

@@ -101,7 +101,7 @@ namespace BelsaVan.View
         {
             // A double-click below the last item does not confirm the dialog.
             int item_index = m_headingListBox.IndexFromPoint(e.Location);
-            if (item_index != -1)
+            if (item_index != ListBox.NoMatches)
             {
                 m_okButton.PerformClick();
             }

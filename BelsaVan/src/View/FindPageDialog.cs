@@ -97,7 +97,7 @@ namespace BelsaVan.View
       // Ignores double clicks below the last item, where IndexFromPoint returns -1.
       int index = m_pageListBox.IndexFromPoint(e.Location);
 
-      if (index != -1)
+      if (index != ListBox.NoMatches)
       {
         m_okButton.PerformClick();
       }
