@@ -122,7 +122,7 @@ namespace BelsaVan.Model
 
 		///<summary>
 		///Acquire next image from source.
-		///After last call to this function for IAIImageSource always returns no image
+		///After last call to this function for IImageSource always returns no image
 		///</summary>
 		public IPageImage AcquireImage()
 		{
