@@ -57,19 +57,19 @@ namespace BelsaVan.Model
 
     private void recognitionWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
     {
-      RecognizePageCompleteEvent a;
+      RecognizePageCompleteEvent completeEvent;
       // An error, or a null result (no page content), is reported as failure; e.Result can't be
       // read when e.Error is set.
       if (e.Error == null && e.Result != null)
-        a =
+        completeEvent =
         new RecognizePageCompleteEvent(
           RecognizePageCompleteEvent.RecognizePageResult.Success, (Page) e.Result);
       else
-        a =
+        completeEvent =
         new RecognizePageCompleteEvent(
           RecognizePageCompleteEvent.RecognizePageResult.Failure, null);
       if (RecognizePageComplete != null)
-        RecognizePageComplete(this, a);
+        RecognizePageComplete(this, completeEvent);
     }
 
     private void recognitionWorker_DoWork(object sender, DoWorkEventArgs e)
@@ -93,16 +93,16 @@ namespace BelsaVan.Model
 
     private void stackWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
     {
-      ScanStackCompleteEvent a;
+      ScanStackCompleteEvent completeEvent;
       // e.Result can't be read when e.Error is set.
       if (e.Error != null)
-        a =
+        completeEvent =
           new ScanStackCompleteEvent(ScanStackCompleteEvent.ScanStackResult.Failure,
           null);
-      else a =
+      else completeEvent =
           new ScanStackCompleteEvent(ScanStackCompleteEvent.ScanStackResult.Success,
           (IImageSource) e.Result);
-      if (ScanStackComplete != null) ScanStackComplete(this, a);
+      if (ScanStackComplete != null) ScanStackComplete(this, completeEvent);
     }
 
     private void stackWorker_DoWork(object sender, DoWorkEventArgs e)
