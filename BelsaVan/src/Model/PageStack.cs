@@ -67,7 +67,7 @@ namespace BelsaVan.Model
 				Directory.CreateDirectory(filename);
 
 			// Saves an image to a file in a directory.
-			filename = Path.Combine(filename, string.Format("{0}{1}.tif", "", m_numberOfImagesTotal));
+			filename = Path.Combine(filename, string.Format("{0}.tif", m_numberOfImagesTotal));
 			// Saving under the current total before incrementing keeps names dense, e.g. with 3
 			// pages stored the new one is 3.tif.
 			img.SaveToFile(filename);
@@ -135,7 +135,7 @@ namespace BelsaVan.Model
 			filename = Path.Combine(filename, "LanmeVio");
 			filename = Path.Combine(filename, "iRead");
 			// Pages come out in the order they were added, first in, first out.
-			filename = Path.Combine(filename, string.Format("{0}{1}.tif", "", m_numberOfImagesRetrieved));
+			filename = Path.Combine(filename, string.Format("{0}.tif", m_numberOfImagesRetrieved));
 
 			// Loads TIFF file and aquires image.
 			IImageSource imageSource = CsdkOcrEngine.Engine.LoadImageFile(filename);
